@@ -286,17 +286,17 @@ namespace AC6000
                     {
                         if (IS_english)
                         {
-                            if (files[i].ToString().Contains("AC6000_Harmony.X.production v") && files[i].ToString().Contains(lbl_ui_hexfile.Text))
+                            if (files[i].Name.Contains("AC6000_Harmony.X.production v") && files[i].Name.Contains(lbl_ui_hexfile.Text))
                             {
-                                m_local_reflash_list[entry_index].file_stream = new FileStream(Application.StartupPath + '\\' + files[i], FileMode.Open);
+                                m_local_reflash_list[entry_index].file_stream = new FileStream(Application.StartupPath + '\\' + files[i].Name, FileMode.Open);
                                 break;
                             }
                         }
                         else
                         {
-                            if (files[i].ToString().Contains("AC6000_Harmony.X.production_german v") && files[i].ToString().Contains(lbl_ui_hexfile.Text))
+                            if (files[i].Name.Contains("AC6000_Harmony.X.production_german v") && files[i].Name.Contains(lbl_ui_hexfile.Text))
                             {
-                                m_local_reflash_list[entry_index].file_stream = new FileStream(Application.StartupPath + '\\' + files[i], FileMode.Open);
+                                m_local_reflash_list[entry_index].file_stream = new FileStream(Application.StartupPath + '\\' + files[i].Name, FileMode.Open);
                                 break;
                             }
                         }
@@ -314,17 +314,17 @@ namespace AC6000
                     {
                         if (IS_english)
                         {
-                            if (files[i].ToString().Contains("FPC_PIC18F46K80.X.production v") && files[i].ToString().Contains(lbl_fpc_hexfile.Text))
+                            if (files[i].Name.Contains("FPC_PIC18F46K80.X.production v") && files[i].Name.Contains(lbl_fpc_hexfile.Text))
                             {
-                                m_local_reflash_list[entry_index].file_stream = new FileStream(Application.StartupPath + '\\' + files[i], FileMode.Open);
+                                m_local_reflash_list[entry_index].file_stream = new FileStream(Application.StartupPath + '\\' + files[i].Name, FileMode.Open);
                                 break;
                             }
                         }
                         else
                         {
-                            if (files[i].ToString().Contains("FPC_PIC18F46K80.X.production_german v") && files[i].ToString().Contains(lbl_fpc_hexfile.Text))
+                            if (files[i].Name.Contains("FPC_PIC18F46K80.X.production_german v") && files[i].Name.Contains(lbl_fpc_hexfile.Text))
                             {
-                                m_local_reflash_list[entry_index].file_stream = new FileStream(Application.StartupPath + '\\' + files[i], FileMode.Open);
+                                m_local_reflash_list[entry_index].file_stream = new FileStream(Application.StartupPath + '\\' + files[i].Name, FileMode.Open);
                                 break;
                             }
                         }
@@ -343,9 +343,9 @@ namespace AC6000
                     m_local_reflash_list[entry_index].port_number = 6234;
                     for (int i = 0; i < files.Length; i++)
                     {
-                        if (files[i].ToString().Contains("Dev Board") && files[i].ToString().Contains(lbl_sysctrl_hexfile.Text))
+                        if (files[i].Name.Contains("Dev Board") && files[i].Name.Contains(lbl_sysctrl_hexfile.Text))
                         {
-                            m_local_reflash_list[entry_index].file_stream = new FileStream(Application.StartupPath + '\\' + files[i], FileMode.Open);
+                            m_local_reflash_list[entry_index].file_stream = new FileStream(Application.StartupPath + '\\' + files[i].Name, FileMode.Open);
                             break;
                         }
                     }
@@ -362,9 +362,9 @@ namespace AC6000
                     m_local_reflash_list[entry_index].port_number = 6234;
                     for (int i = 0; i < files.Length; i++)
                     {
-                        if (files[i].ToString().Contains("Boost_Controller") && files[i].ToString().Contains(lbl_boost_hexfile.Text))
+                        if (files[i].Name.Contains("Boost_Controller") && files[i].Name.Contains(lbl_boost_hexfile.Text))
                         {
-                            m_local_reflash_list[entry_index].file_stream = new FileStream(Application.StartupPath + '\\' + files[i], FileMode.Open);
+                            m_local_reflash_list[entry_index].file_stream = new FileStream(Application.StartupPath + '\\' + files[i].Name, FileMode.Open);
                             break;
                         }
                     }
@@ -381,9 +381,9 @@ namespace AC6000
                     m_local_reflash_list[entry_index].port_number = 6234;
                     for (int i = 0; i < files.Length; i++)
                     {
-                        if (files[i].ToString().Contains("BMS_control") && files[i].ToString().Contains(lbl_bms_hexfile.Text))
+                        if (files[i].Name.Contains("BMS_control") && files[i].Name.Contains(lbl_bms_hexfile.Text))
                         {
-                            m_local_reflash_list[entry_index].file_stream = new FileStream(Application.StartupPath + '\\' + files[i], FileMode.Open);
+                            m_local_reflash_list[entry_index].file_stream = new FileStream(Application.StartupPath + '\\' + files[i].Name, FileMode.Open);
                             break;
                         }
                     }
@@ -400,9 +400,9 @@ namespace AC6000
                     m_local_reflash_list[entry_index].port_number = 6234;
                     for (int i = 0; i < files.Length; i++)
                     {
-                        if (files[i].ToString().Contains("BMS_Monitor_") && files[i].ToString().Contains(lbl_bms1_hexfile.Text))
+                        if (files[i].Name.Contains("BMS_Monitor_") && files[i].Name.Contains(lbl_bms1_hexfile.Text))
                         {
-                            m_local_reflash_list[entry_index].file_stream = new FileStream(Application.StartupPath + '\\' + files[i], FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite);
+                            m_local_reflash_list[entry_index].file_stream = new FileStream(Application.StartupPath + '\\' + files[i].Name, FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite);
                             break;
                         }
                     }
@@ -419,9 +419,9 @@ namespace AC6000
                     m_local_reflash_list[entry_index].port_number = 6234;
                     for (int i = 0; i < files.Length; i++)
                     {
-                        if (files[i].ToString().Contains("BMS_Monitor_") && files[i].ToString().Contains(lbl_bms2_hexfile.Text))
+                        if (files[i].Name.Contains("BMS_Monitor_") && files[i].Name.Contains(lbl_bms2_hexfile.Text))
                         {
-                            m_local_reflash_list[entry_index].file_stream = new FileStream(Application.StartupPath + '\\' + files[i], FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite);
+                            m_local_reflash_list[entry_index].file_stream = new FileStream(Application.StartupPath + '\\' + files[i].Name, FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite);
                             break;
                         }
                     }
@@ -438,9 +438,9 @@ namespace AC6000
                     m_local_reflash_list[entry_index].port_number = 6234;
                     for (int i = 0; i < files.Length; i++)
                     {
-                        if (files[i].ToString().Contains("BMS_Monitor_") && files[i].ToString().Contains(lbl_bms3_hexfile.Text))
+                        if (files[i].Name.Contains("BMS_Monitor_") && files[i].Name.Contains(lbl_bms3_hexfile.Text))
                         {
-                            m_local_reflash_list[entry_index].file_stream = new FileStream(Application.StartupPath + '\\' + files[i], FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite);
+                            m_local_reflash_list[entry_index].file_stream = new FileStream(Application.StartupPath + '\\' + files[i].Name, FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite);
                             break;
                         }
                     }
@@ -457,9 +457,9 @@ namespace AC6000
                     m_local_reflash_list[entry_index].port_number = 6234;
                     for (int i = 0; i < files.Length; i++)
                     {
-                        if (files[i].ToString().Contains("BMS_Monitor_") && files[i].ToString().Contains(lbl_bms4_hexfile.Text))
+                        if (files[i].Name.Contains("BMS_Monitor_") && files[i].Name.Contains(lbl_bms4_hexfile.Text))
                         {
-                            m_local_reflash_list[entry_index].file_stream = new FileStream(Application.StartupPath + '\\' + files[i], FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite);
+                            m_local_reflash_list[entry_index].file_stream = new FileStream(Application.StartupPath + '\\' + files[i].Name, FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite);
                             break;
                         }
                     }
@@ -1059,7 +1059,7 @@ namespace AC6000
                  {
                      IsMpfs = true;
                  }
-                 else if (ex.Message.Contains("Unable to connect to the remote server"))
+                 else if (ex.Message.Contains("Unable to connect to the remote server") || ex.Message.Contains("Error: ConnectFailure (Connection refused)"))
                  {
                      if (m_local_reflash_class.UI_Discover())
                      {
@@ -1218,38 +1218,38 @@ namespace AC6000
                 files = dinfo.GetFiles("*.hex", SearchOption.AllDirectories);
                 for (int i = 0; i < files.Length; i++)
                 {
-                    if (files[i].ToString().Contains("Dev Board"))
+                    if (files[i].Name.Contains("Dev Board"))
                     {
-                        var ver = files[i].ToString().Split('v');                       
+                        var ver = files[i].Name.Split('v');                       
                         lbl_sysctrl_hexfile.Text = ver[2].Substring(0, ver[2].ToString().Length - 4);
                     }
-                    if (files[i].ToString().Contains("AC6000_Harmony.X.production v"))
+                    if (files[i].Name.Contains("AC6000_Harmony.X.production v"))
                     {
                         IS_english = true;
-                        var ver = files[i].ToString().Split('v');                        
+                        var ver = files[i].Name.Split('v');                        
                         lbl_ui_hexfile.Text = ver[1].Substring(0, ver[1].ToString().Length - 4);
                     }
-                    if (files[i].ToString().Contains("BMS_control"))
+                    if (files[i].Name.Contains("BMS_control"))
                     {
-                        var ver = files[i].ToString().Split('v');                        
+                        var ver = files[i].Name.Split('v');                        
                         lbl_bms_hexfile.Text = ver[1].Substring(0, ver[1].ToString().Length - 4);
                     }
-                    if (files[i].ToString().Contains("BMS_Monitor_"))
+                    if (files[i].Name.Contains("BMS_Monitor_"))
                     {
-                        var ver = files[i].ToString().Split('v');
+                        var ver = files[i].Name.Split('v');
                         lbl_bms1_hexfile.Text = ver[1].Substring(0, ver[1].ToString().Length - 4);
                         lbl_bms2_hexfile.Text = ver[1].Substring(0, ver[1].ToString().Length - 4);
                         lbl_bms3_hexfile.Text = ver[1].Substring(0, ver[1].ToString().Length - 4);
                         lbl_bms4_hexfile.Text = ver[1].Substring(0, ver[1].ToString().Length - 4);
                     }
-                    if (files[i].ToString().Contains("Boost_Controller"))
+                    if (files[i].Name.Contains("Boost_Controller"))
                     {
-                        var ver = files[i].ToString().Split('v');                        
+                        var ver = files[i].Name.Split('v');                        
                         lbl_boost_hexfile.Text = ver[1].Substring(0, ver[1].ToString().Length - 4);
                     }
-                    if (IS_english && files[i].ToString().Contains("FPC_PIC18F46K80.X.production v"))
+                    if (IS_english && files[i].Name.Contains("FPC_PIC18F46K80.X.production v"))
                     {                                 
-                        var ver = files[i].ToString().Split('v');                        
+                        var ver = files[i].Name.Split('v');                        
                         lbl_fpc_hexfile.Text = ver[1].Substring(0, ver[1].ToString().Length - 4);
                     }                   
                 }
@@ -1411,10 +1411,10 @@ namespace AC6000
                     bin_files = dirInfo.GetFiles("*.bin", SearchOption.AllDirectories);
                     for (int i = 0; i < bin_files.Length; i++)
                     {
-                        if (IS_english && bin_files[i].ToString().Contains("mpfs_img2"))
+                        if (IS_english && bin_files[i].Name.Contains("mpfs_img2 v"))
                         {
                             Is_MPFS_Exist = true;
-                            var ver = bin_files[i].ToString().Split('v');
+                            var ver = bin_files[i].Name.Split('v');
                             lbl_mpfs_hexfile.Text = ver[1].Substring(0, ver[1].ToString().Length - 4);
                         }
                     }
@@ -1470,37 +1470,37 @@ namespace AC6000
                 files = dinfo.GetFiles("*.hex", SearchOption.AllDirectories);
                 for (int i = 0; i < files.Length; i++)
                 {
-                    if (files[i].ToString().Contains("Dev Board"))
+                    if (files[i].Name.Contains("Dev Board"))
                     {
-                        var ver = files[i].ToString().Split('v');
+                        var ver = files[i].Name.Split('v');
                         lbl_sysctrl_hexfile.Text = ver[2].Substring(0, ver[2].ToString().Length - 4);
                     }
-                    if (files[i].ToString().Contains("AC6000_Harmony.X.production_german v"))
+                    if (files[i].Name.Contains("AC6000_Harmony.X.production_german v"))
                     {
-                        var ver = files[i].ToString().Split('v');
+                        var ver = files[i].Name.Split('v');
                         lbl_ui_hexfile.Text = ver[1].Substring(0, ver[1].ToString().Length - 4);
                     }
-                    if (files[i].ToString().Contains("BMS_control"))
+                    if (files[i].Name.Contains("BMS_control"))
                     {
-                        var ver = files[i].ToString().Split('v');
+                        var ver = files[i].Name.Split('v');
                         lbl_bms_hexfile.Text = ver[1].Substring(0, ver[1].ToString().Length - 4);
                     }
-                    if (files[i].ToString().Contains("BMS_Monitor_"))
+                    if (files[i].Name.Contains("BMS_Monitor_"))
                     {
-                        var ver = files[i].ToString().Split('v');
+                        var ver = files[i].Name.Split('v');
                         lbl_bms1_hexfile.Text = ver[1].Substring(0, ver[1].ToString().Length - 4);
                         lbl_bms2_hexfile.Text = ver[1].Substring(0, ver[1].ToString().Length - 4);
                         lbl_bms3_hexfile.Text = ver[1].Substring(0, ver[1].ToString().Length - 4);
                         lbl_bms4_hexfile.Text = ver[1].Substring(0, ver[1].ToString().Length - 4);
                     }
-                    if (files[i].ToString().Contains("Boost_Controller"))
+                    if (files[i].Name.Contains("Boost_Controller"))
                     {
-                        var ver = files[i].ToString().Split('v');
+                        var ver = files[i].Name.Split('v');
                         lbl_boost_hexfile.Text = ver[1].Substring(0, ver[1].ToString().Length - 4);
                     }
-                    if (files[i].ToString().Contains("FPC_PIC18F46K80.X.production_german v"))
+                    if (files[i].Name.Contains("FPC_PIC18F46K80.X.production_german v"))
                     {
-                        var ver = files[i].ToString().Split('v');
+                        var ver = files[i].Name.Split('v');
                         lbl_fpc_hexfile.Text = ver[1].Substring(0, ver[1].ToString().Length - 4);
                     }                   
                 }
@@ -1662,10 +1662,10 @@ namespace AC6000
                     bin_files = dirInfo.GetFiles("*.bin", SearchOption.AllDirectories);
                     for (int i = 0; i < bin_files.Length; i++)
                     {
-                        if (!IS_english && bin_files[i].ToString().Contains("mpfs_img2_german"))
+                        if (!IS_english && bin_files[i].Name.Contains("mpfs_img2_german"))
                         {
                             Is_MPFS_Exist = true;
-                            var ver = bin_files[i].ToString().Split('v');
+                            var ver = bin_files[i].Name.Split('v');
                             lbl_mpfs_hexfile.Text = ver[1].Substring(0, ver[1].ToString().Length - 4);
                         }
                     }
@@ -1719,6 +1719,7 @@ namespace AC6000
                                 MessageBoxIcon.Warning);
                 return;
             }
+          ipaddress = maskedTextIPAddress.Text;
           CallWebPages();
         }
      }
