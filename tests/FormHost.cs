@@ -1,7 +1,13 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
 using System.Runtime.ExceptionServices;
 using System.Threading;
+using System.Threading.Tasks;
 using System.Windows.Forms;
+using UnitStandIn;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -9,7 +15,8 @@ using Xunit;
 namespace AC6000.Tests
 {
     /// <summary>
-    /// Runs a test against the program's main window, created and shown on a thread of its own.
+    /// Runs a test against the program's main window, created and shown on a thread of its own,
+    /// with the unit stand-in as its peer on 127.0.0.1.
     /// </summary>
     static class FormHost
     {
@@ -41,9 +48,90 @@ namespace AC6000.Tests
                 error.Throw();
         }
 
+        public static void WithUnit(Unit unit, Action test)
+        {
+            unit.Start();
+            try
+            {
+                test();
+            }
+            finally
+            {
+                unit.Stop();
+            }
+        }
+
         public static T Find<T>(this Form form, string name) where T : Control
         {
             return (T)form.Controls.Find(name, true)[0];
+        }
+
+        public static string Text(this Form form, string name)
+        {
+            return form.Find<Control>(name).Text;
+        }
+
+        /// <summary>
+        /// Does the action and answers each message box it shows by pressing its button, as a user
+        /// would; returns the boxes' captions.
+        /// </summary>
+        public static List<string> AnswerDialogs(Action action)
+        {
+            List<string> captions = new List<string>();
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 200 };
+            timer.Tick += delegate
+            {
+                foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+                {
+                    captions.Add(dialog.Text);
+                    dialog.Controls.OfType<Button>().First().PerformClick();
+                }
+            };
+            timer.Start();
+            try
+            {
+                action();
+            }
+            finally
+            {
+                timer.Dispose();
+            }
+            return captions;
+        }
+
+        /// <summary>
+        /// Does the work on another thread, as reflash() does on the form's worker, while the
+        /// window goes on taking the console's writes.
+        /// </summary>
+        public static T OnWorker<T>(Func<T> work)
+        {
+            Task<T> task = Task.Run(work);
+            while (!task.IsCompleted)
+                Application.DoEvents();
+            return task.Result;
+        }
+
+        /// <summary>A private field of the object, or a private static one of the type.</summary>
+        public static FieldInfo Field(Type type, string name)
+        {
+            return type.GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static);
+        }
+
+        public static T Get<T>(object target, string name)
+        {
+            return (T)Field(target.GetType(), name).GetValue(target);
+        }
+
+        /// <summary>Types a password and presses Go, in a folder that holds the given files.</summary>
+        public static void Go(AC6000_Reflash form, Dictionary<string, byte[]> files)
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "ac6000-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            foreach (KeyValuePair<string, byte[]> file in files)
+                File.WriteAllBytes(Path.Combine(folder, file.Key), file.Value);
+            Environment.CurrentDirectory = folder;
+            form.Find<MaskedTextBox>("maskedPassword").Text = "admin";
+            form.Find<Button>("btn_Go").PerformClick();
         }
     }
 }
