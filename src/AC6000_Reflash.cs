@@ -509,7 +509,7 @@ namespace AC6000
                 webRequest1.Host = maskedTextIPAddress.Text;
                 webRequest1.Method = "GET";
                 webRequest1.PreAuthenticate = true;
-                webRequest1.GetResponse();
+                webRequest1.GetResponse().Close();
             }
 
             while (entry_index > 0)
