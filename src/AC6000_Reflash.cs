@@ -266,7 +266,12 @@ namespace AC6000
 
             uint entry_index = 0;
 
-            //Count the number of controllers that need to be reflashed.
+            //Count the number of controllers that need to be reflashed, after closing the files of the last run.
+            foreach (reflash_controller_entry entry in m_local_reflash_list)
+            {
+                if (entry.file_stream != null)
+                    entry.file_stream.Close();
+            }
             m_local_reflash_list = new reflash_controller_entry[9];
             FileInfo[] files = new FileInfo[9];
             DirectoryInfo dinfo = new DirectoryInfo(System.Environment.CurrentDirectory);
@@ -533,7 +538,7 @@ namespace AC6000
                         if (m_local_reflash_class.Ethernet_Client() == 1)
                         {
                             m_control_write_console.WriteLine("Reflash Successful", Color.Green);
-                            this.lblUI.ForeColor = Color.LimeGreen;
+                            this.BeginInvoke(new Action(delegate { this.lblUI.ForeColor = Color.LimeGreen; }));
                         }
                         else
                         {
@@ -548,49 +553,49 @@ namespace AC6000
                             m_control_write_console.WriteLine("Reflash Successful", Color.Green);
                             if (m_local_reflash_list[valid_entry_count - entry_index].controller_name.Contains("Front Panel Controller"))
                             {
-                                this.lblFPC.ForeColor = Color.LimeGreen;
+                                this.BeginInvoke(new Action(delegate { this.lblFPC.ForeColor = Color.LimeGreen; }));
                             }
                             else
                             {
                                 if (m_local_reflash_list[valid_entry_count - entry_index].controller_name.Contains("Main Controller"))
                                 {
-                                    lblSystemControl.ForeColor = Color.LimeGreen;
+                                    this.BeginInvoke(new Action(delegate { lblSystemControl.ForeColor = Color.LimeGreen; }));
                                 }
                                 else
                                 {
                                     if (m_local_reflash_list[valid_entry_count - entry_index].controller_name.Contains("Boost Controller"))
                                     {
-                                        lblBoost.ForeColor = Color.LimeGreen;
+                                        this.BeginInvoke(new Action(delegate { lblBoost.ForeColor = Color.LimeGreen; }));
                                     }
                                     else
                                     {
                                         if (m_local_reflash_list[valid_entry_count - entry_index].controller_name.Contains("BMS Controller"))
                                         {
-                                            lblBMSControl.ForeColor = Color.LimeGreen;
+                                            this.BeginInvoke(new Action(delegate { lblBMSControl.ForeColor = Color.LimeGreen; }));
                                         }
                                         else
                                         {
                                             if (m_local_reflash_list[valid_entry_count - entry_index].controller_name.Contains("BMS Monitor 1"))
                                             {
-                                                lblBMSMonitor1.ForeColor = Color.LimeGreen;
+                                                this.BeginInvoke(new Action(delegate { lblBMSMonitor1.ForeColor = Color.LimeGreen; }));
                                             }
                                             else
                                             {
                                                 if (m_local_reflash_list[valid_entry_count - entry_index].controller_name.Contains("BMS Monitor 2"))
                                                 {
-                                                    lblBMSMonitor2.ForeColor = Color.LimeGreen;
+                                                    this.BeginInvoke(new Action(delegate { lblBMSMonitor2.ForeColor = Color.LimeGreen; }));
                                                 }
                                                 else
                                                 {
                                                     if (m_local_reflash_list[valid_entry_count - entry_index].controller_name.Contains("BMS Monitor 3"))
                                                     {
-                                                        lblBMSMonitor3.ForeColor = Color.LimeGreen;
+                                                        this.BeginInvoke(new Action(delegate { lblBMSMonitor3.ForeColor = Color.LimeGreen; }));
                                                     }
                                                     else
                                                     {
                                                         if (m_local_reflash_list[valid_entry_count - entry_index].controller_name.Contains("BMS Monitor 4"))
                                                         {
-                                                            lblBMSMonitor4.ForeColor = Color.LimeGreen;
+                                                            this.BeginInvoke(new Action(delegate { lblBMSMonitor4.ForeColor = Color.LimeGreen; }));
                                                         }
                                                     }
                                                 }
@@ -650,7 +655,7 @@ namespace AC6000
                     if (m_local_reflash_mpfs.mpfs_reflash(local_username, local_password, local_ip, lbl_mpfs_hexfile.Text))
                     {
                         m_control_write_console.WriteLine("Reflash Successful", Color.Green);
-                        this.lblMpfs.ForeColor = Color.LimeGreen;
+                        this.BeginInvoke(new Action(delegate { this.lblMpfs.ForeColor = Color.LimeGreen; }));
                     }
                     else
                     {
@@ -668,11 +673,17 @@ namespace AC6000
                    for (int i = 0; i < 5; ++i)
                     {
                         if (!m_local_reflash_mpfs.restore_factory_except_networksettings(local_username, local_password, local_ip))
+                        {
+                            error_occured = true;
                             break;
+                        }
                         m_control_write_console.WriteLine("Waiting for 25 seconds to reset to factory defaults");
                         Thread.Sleep(25000);
                         if (m_local_reflash_mpfs.flashing_complete(local_username, local_password, local_ip))
+                        {
+                            error_occured = false;
                             break;
+                        }
                         error_occured = true; 
                     }
                     if (error_occured)
@@ -774,6 +785,11 @@ namespace AC6000
             catch (Exception ex)
             {
                 Console.WriteLine(ex.Message);
+                m_control_write_console.WriteLine("Reflash Failed", Color.Red);
+                this.BeginInvoke(new Action(delegate
+                {
+                    setscreenreflashing(false);
+                }));
             }
         }
 
@@ -792,6 +808,8 @@ namespace AC6000
                 catch
                 {
                     MessageBox.Show("Invalid IP Address", "Invalid IP Address", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    buttonReflash.Enabled = true;
+                    buttonCancel.Enabled = false;
                     return;
                 }
 
@@ -836,6 +854,8 @@ namespace AC6000
             maskedUsername.ReadOnly = enable;
             maskedTextIPAddress.ReadOnly = enable;
             groupNetworkConfig.Enabled = !enable;
+            EnableControls(!enable);
+            grpLoginCredentials.Enabled = !enable;
             rdb_German.Enabled = !enable;
             rdb_English.Enabled = !enable;
 
@@ -900,6 +920,7 @@ namespace AC6000
                       GC.WaitForPendingFinalizers();
                       if (RoundTripTime.TotalMilliseconds > 500)
                       {
+                          response.Close();
                           m_control_write_console.WriteLine("Network is too slow. Retrying in 1 second... ");
                           System.Threading.Thread.Sleep(1000);
                       }

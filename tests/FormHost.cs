@@ -25,6 +25,15 @@ namespace AC6000.Tests
             ExceptionDispatchInfo error = null;
             Thread thread = new Thread(() =>
             {
+                // Mono posts a BackgroundWorker's completion through one hidden control, made by
+                // the first thread that made any control; this window's thread takes it over.
+                FieldInfo invoke = Field(typeof(WindowsFormsSynchronizationContext), "invoke_control");
+                if (invoke != null)
+                {
+                    Control control = new Control();
+                    control.CreateControl();
+                    invoke.SetValue(null, control);
+                }
                 AC6000_Reflash form = new AC6000_Reflash();
                 try
                 {
@@ -109,6 +118,17 @@ namespace AC6000.Tests
             while (!task.IsCompleted)
                 Application.DoEvents();
             return task.Result;
+        }
+
+        /// <summary>Lets the window run until the condition holds, for at most the given seconds.</summary>
+        public static void RunUntil(Func<bool> done, int seconds)
+        {
+            DateTime end = DateTime.Now.AddSeconds(seconds);
+            while (!done() && DateTime.Now < end)
+            {
+                Application.DoEvents();
+                Thread.Sleep(50);
+            }
         }
 
         /// <summary>A private field of the object, or a private static one of the type.</summary>

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Configuration;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -129,6 +130,78 @@ namespace AC6000.Tests
                 for (uint k = 0; k < 48; k++)
                     Assert.Equal((byte)k, unit.Flash[0x1D00A000 + k]);
             }));
+        }
+
+        [Fact]
+        public void ReflashButtonMarksTheUiControllerAndReportsAFailedRestore()
+        {
+            Unit unit = NewUnit();
+            string file = Path.Combine(Application.StartupPath, "AC6000_Harmony.X.production v1.6.2.hex");
+            File.WriteAllText(file, Firmware.Ui);
+            try
+            {
+                FormHost.WithUnit(unit, () => FormHost.Run(form =>
+                {
+                    FormHost.Go(form, Firmware.Files());
+                    form.Find<Button>("btnClear").PerformClick();
+                    form.Find<CheckBox>("chk_UI").Checked = true;
+                    Button reflash = form.Find<Button>("buttonReflash");
+                    // The worker may touch the window only through its thread, and the unit is
+                    // gone when the factory restore is asked for.
+                    Control.CheckForIllegalCrossThreadCalls = true;
+                    List<string> captions = FormHost.AnswerDialogs(() =>
+                    {
+                        reflash.PerformClick();
+                        FormHost.RunUntil(() =>
+                        {
+                            if (Control.CheckForIllegalCrossThreadCalls && form.Text("txtConsole").Contains("Waiting for 40 Seconds"))
+                            {
+                                Control.CheckForIllegalCrossThreadCalls = false;
+                                unit.Stop();
+                            }
+                            return reflash.Enabled;
+                        }, 90);
+                    });
+                    Assert.Equal(new[] { "AC6000" }, captions);
+                    Assert.DoesNotContain("Reflash Failed", form.Text("txtConsole"));
+                    Assert.Equal(Color.LimeGreen, form.Find<Label>("lblUI").ForeColor);
+                }));
+            }
+            finally
+            {
+                Control.CheckForIllegalCrossThreadCalls = false;
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
+        public void ReflashWithTheUnitGoneFailsAndCanBeStartedAgain()
+        {
+            Unit unit = NewUnit();
+            string file = Path.Combine(Application.StartupPath, "BMS_control v2.7.5.hex");
+            File.WriteAllText(file, Firmware.Can);
+            try
+            {
+                FormHost.WithUnit(unit, () => FormHost.Run(form =>
+                {
+                    FormHost.Go(form, Firmware.Files());
+                    form.Find<Button>("btnClear").PerformClick();
+                    form.Find<CheckBox>("chk_BMSControl").Checked = true;
+                    unit.Stop();
+                    Button reflash = form.Find<Button>("buttonReflash");
+                    // Each run asks before the system is turned off, then fails to reach the unit.
+                    for (int run = 0; run < 2; run++)
+                        Assert.Equal(new[] { "AC6000" }, FormHost.AnswerDialogs(() =>
+                        {
+                            reflash.PerformClick();
+                            FormHost.RunUntil(() => reflash.Enabled, 30);
+                        }));
+                }));
+            }
+            finally
+            {
+                File.Delete(file);
+            }
         }
 
         [Fact]
