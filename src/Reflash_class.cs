@@ -262,6 +262,7 @@ namespace AC6000
                 {
                     lst = Client.Receive(ref remoteEndPoint);
                     m_Console.WriteLine("Connection Succeed!");
+                    Client.Close();
                     break;
                 }
                 catch (ObjectDisposedException)
@@ -325,6 +326,7 @@ namespace AC6000
             {
                 if (i == 5)
                 {
+                    Client.Close();
                     return 0;
                 }
                 m_Console.WriteLine("Trying to Connect...");
@@ -346,6 +348,7 @@ namespace AC6000
                     Client.Client.ReceiveTimeout = time_delay;
                     remoteEndPoint = new IPEndPoint(IPAddress.Parse(IP_Adress), Port_Number);
                     m_Console.WriteLine("UDP Client Null - read boot info !");
+                    i--;
                     goto contin;
                 }
                 catch (SocketException)
@@ -393,6 +396,7 @@ namespace AC6000
             {
                 if (i == 5)
                 {
+                    Client.Close();
                     return 0;
                 }
                 SendCommand((byte)Reflash_class.T_COMMANDS.ERASE_FLASH, 3, 3);
@@ -411,6 +415,7 @@ namespace AC6000
                     Client.Client.ReceiveTimeout = time_delay;
                     remoteEndPoint = new IPEndPoint(IPAddress.Parse(IP_Adress), Port_Number);
                     m_Console.WriteLine("UDP Client Null - Erase Command!");
+                    i--;
                     goto contin;
                 }
                 catch (SocketException)
@@ -425,7 +430,6 @@ namespace AC6000
                     m_Console.WriteLine("Connection Failed! - Erase Command");
                     m_Console.WriteLine(ex.ToString());
                     Client.Close();
-                    Console.Read();
                     goto contin;
                 }
                 finally
@@ -459,6 +463,7 @@ namespace AC6000
             {
                 if (i == 5)
                 {
+                    Client.Close();
                     return 0;
                 }
                 sb.Clear();
@@ -542,6 +547,7 @@ namespace AC6000
                                     Client.Client.ReceiveTimeout = UDP_Timeout_Delay;
                                     remoteEndPoint = new IPEndPoint(IPAddress.Parse(IP_Adress), Port_Number);
                                     m_Console.WriteLine("UDP Client Null - Programming!");
+                                    j--;
                                     goto contin;
                                 }
                                 catch (SocketException)
@@ -604,6 +610,7 @@ namespace AC6000
             {
                 if (i == 5)
                 {
+                    Client.Close();
                     return 0;
                 }
                 m_Console.WriteLine("program Verification is Started...");
@@ -624,6 +631,7 @@ namespace AC6000
                     Client.Client.ReceiveTimeout = time_delay;
                     remoteEndPoint = new IPEndPoint(IPAddress.Parse(IP_Adress), Port_Number);
                     m_Console.WriteLine("UDP Client Null - Verify!");
+                    i--;
                     goto contin;
                 }
                 catch (SocketException)
@@ -686,6 +694,7 @@ namespace AC6000
             {
                 if (i == 5)
                 {
+                    Client.Close();
                     return 0;
                 }
                 m_Console.WriteLine("Requesting Execution.");
@@ -706,6 +715,7 @@ namespace AC6000
                     Client.Client.ReceiveTimeout = time_delay;
                     remoteEndPoint = new IPEndPoint(IPAddress.Parse(IP_Adress), Port_Number);
                     m_Console.WriteLine("UDP Client Null - Execution!");
+                    i--;
                     goto contin;
                 }
                 catch (SocketException)
@@ -727,9 +737,11 @@ namespace AC6000
                     if (m_cancelling)
                         Cancelled();
                 }
+                Client.Close();
                 return 1;
             contin:;
             }
+            Client.Close();
             return 1;
         }
         #endregion
@@ -798,6 +810,7 @@ namespace AC6000
                         Cancelled();
                 }
             contin:
+                Client.Close();
                 RxFrameValid = false;
 
                 BuildRxFrame();
@@ -878,6 +891,7 @@ namespace AC6000
                         Cancelled();
                 }
             contin:
+                Client.Close();
                 RxFrameValid = false;
 
                 BuildRxFrame();
@@ -959,6 +973,7 @@ namespace AC6000
                         Cancelled();
                 }
             contin:
+                Client.Close();
                 RxFrameValid = false;
 
                 BuildRxFrame();
@@ -1039,6 +1054,7 @@ namespace AC6000
                         Cancelled();
                 }
             contin:
+                Client.Close();
                 RxFrameValid = false;
 
                 BuildRxFrame();
@@ -1128,6 +1144,7 @@ namespace AC6000
                         Cancelled();
                 }
             contin:
+                Client.Close();
                 RxFrameValid = false;
 
                 BuildRxFrame();
@@ -1211,6 +1228,7 @@ namespace AC6000
                         Cancelled();
                 }
             contin:
+                Client.Close();
                 RxFrameValid = false;
 
                 BuildRxFrame();
@@ -1326,6 +1344,7 @@ namespace AC6000
                     i++;
                 }
             }
+            Client.Close();
             return true;
         }
 
@@ -1384,6 +1403,7 @@ namespace AC6000
                         Cancelled();
                 }
             contin:
+                Client.Close();
                 RxFrameValid = false;
 
                 BuildRxFrame();
@@ -1465,6 +1485,7 @@ namespace AC6000
                         Cancelled();
                 }
             contin:
+                Client.Close();
                 RxFrameValid = false;
 
                 BuildRxFrame();
@@ -1810,6 +1831,10 @@ namespace AC6000
                 m_Console.WriteLine(ex.Message);
                 return false;
             }
+            finally
+            {
+                Client.Close();
+            }
         }
 
 
@@ -1871,6 +1896,7 @@ namespace AC6000
                         Cancelled();
                 }
             contin:
+                Client.Close();
                 RxFrameValid = false;
 
                 BuildRxFrame();
@@ -1943,6 +1969,7 @@ namespace AC6000
                         Cancelled();
                 }
             contin:
+                Client.Close();
                 RxFrameValid = false;
 
                 BuildRxFrame();
@@ -2014,6 +2041,7 @@ namespace AC6000
                         Cancelled();
                 }
             contin:
+                Client.Close();
                 RxFrameValid = false;
 
                 BuildRxFrame();
@@ -2085,6 +2113,7 @@ namespace AC6000
                         Cancelled();
                 }
             contin:
+                Client.Close();
                 RxFrameValid = false;
 
                 BuildRxFrame();
@@ -2143,6 +2172,7 @@ namespace AC6000
                         Cancelled();
                 }
             contin:
+                Client.Close();
                 RxFrameValid = false;
 
                 BuildRxFrame();
