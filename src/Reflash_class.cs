@@ -1327,9 +1327,8 @@ namespace AC6000
 
                     if (VerifyCANData())
                     {
-                        // Adds up six reply bytes as integers, then parses the decimal text of
-                        // that sum as hex. For example, a sum of 65 is parsed as 0x65.
-                        Char symbol = (char)Int16.Parse(Convert.ToString(RxData[6] + RxData[7] + RxData[8] + RxData[9] + RxData[10] + RxData[11]), System.Globalization.NumberStyles.AllowHexSpecifier);
+                        // Adds up six reply bytes as integers; the sum is the character.
+                        Char symbol = (char)(RxData[6] + RxData[7] + RxData[8] + RxData[9] + RxData[10] + RxData[11]);
                         Console.Write(symbol);
 
                         break;
@@ -2693,10 +2692,9 @@ namespace AC6000
             }
             //Row align the flash data, min and max
             Rec.MinAddress -= Rec.MinAddress % 4;
-            // The lower bound is rounded down to a multiple of 4. The upper bound has its own
-            // remainder added instead: 0x9D00A013 has remainder 3 and becomes 0x9D00A016, while a
-            // bound that is already a multiple of 4 is unchanged.
-            Rec.MaxAddress += Rec.MaxAddress % 4;
+            // The lower bound is rounded down to a multiple of 4 and the upper bound up: 0x9D00A013
+            // becomes 0x9D00A014, while a bound that is already a multiple of 4 is unchanged.
+            Rec.MaxAddress += (4 - Rec.MaxAddress % 4) % 4;
             // If no record falls in range, MinAddress stays 0xFFFFFFFF (0xFFFFFFFC after rounding)
             // and MaxAddress stays 0, so this subtraction wraps.
             ProgLen = Rec.MaxAddress - Rec.MinAddress;
