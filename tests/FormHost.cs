@@ -153,5 +153,29 @@ namespace AC6000.Tests
             form.Find<MaskedTextBox>("maskedPassword").Text = "admin";
             form.Find<Button>("btn_Go").PerformClick();
         }
+
+        /// <summary>
+        /// Puts one firmware file beside the program, where the Reflash button opens it, presses Go
+        /// against the unit and ticks that part alone, then runs the test.
+        /// </summary>
+        public static void WithOnePartTicked(Unit unit, string name, string hex, string part, Action<AC6000_Reflash> test)
+        {
+            string file = Path.Combine(Application.StartupPath, name);
+            File.WriteAllText(file, hex);
+            try
+            {
+                WithUnit(unit, () => Run(form =>
+                {
+                    Go(form, Firmware.Files());
+                    form.Find<Button>("btnClear").PerformClick();
+                    form.Find<CheckBox>("chk_" + part).Checked = true;
+                    test(form);
+                }));
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
     }
 }

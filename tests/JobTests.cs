@@ -136,15 +136,10 @@ namespace AC6000.Tests
         public void ReflashButtonMarksTheUiControllerAndReportsAFailedRestore()
         {
             Unit unit = NewUnit();
-            string file = Path.Combine(Application.StartupPath, "AC6000_Harmony.X.production v1.6.2.hex");
-            File.WriteAllText(file, Firmware.Ui);
             try
             {
-                FormHost.WithUnit(unit, () => FormHost.Run(form =>
+                FormHost.WithOnePartTicked(unit, "AC6000_Harmony.X.production v1.6.2.hex", Firmware.Ui, "UI", form =>
                 {
-                    FormHost.Go(form, Firmware.Files());
-                    form.Find<Button>("btnClear").PerformClick();
-                    form.Find<CheckBox>("chk_UI").Checked = true;
                     Button reflash = form.Find<Button>("buttonReflash");
                     // The worker may touch the window only through its thread, and the unit is
                     // gone when the factory restore is asked for.
@@ -165,12 +160,11 @@ namespace AC6000.Tests
                     Assert.Equal(new[] { "AC6000" }, captions);
                     Assert.DoesNotContain("Reflash Failed", form.Text("txtConsole"));
                     Assert.Equal(Color.LimeGreen, form.Find<Label>("lblUI").ForeColor);
-                }));
+                });
             }
             finally
             {
                 Control.CheckForIllegalCrossThreadCalls = false;
-                File.Delete(file);
             }
         }
 
@@ -178,30 +172,18 @@ namespace AC6000.Tests
         public void ReflashWithTheUnitGoneFailsAndCanBeStartedAgain()
         {
             Unit unit = NewUnit();
-            string file = Path.Combine(Application.StartupPath, "BMS_control v2.7.5.hex");
-            File.WriteAllText(file, Firmware.Can);
-            try
+            FormHost.WithOnePartTicked(unit, "BMS_control v2.7.5.hex", Firmware.Can, "BMSControl", form =>
             {
-                FormHost.WithUnit(unit, () => FormHost.Run(form =>
-                {
-                    FormHost.Go(form, Firmware.Files());
-                    form.Find<Button>("btnClear").PerformClick();
-                    form.Find<CheckBox>("chk_BMSControl").Checked = true;
-                    unit.Stop();
-                    Button reflash = form.Find<Button>("buttonReflash");
-                    // Each run asks before the system is turned off, then fails to reach the unit.
-                    for (int run = 0; run < 2; run++)
-                        Assert.Equal(new[] { "AC6000" }, FormHost.AnswerDialogs(() =>
-                        {
-                            reflash.PerformClick();
-                            FormHost.RunUntil(() => reflash.Enabled, 30);
-                        }));
-                }));
-            }
-            finally
-            {
-                File.Delete(file);
-            }
+                unit.Stop();
+                Button reflash = form.Find<Button>("buttonReflash");
+                // Each run asks before the system is turned off, then fails to reach the unit.
+                for (int run = 0; run < 2; run++)
+                    Assert.Equal(new[] { "AC6000" }, FormHost.AnswerDialogs(() =>
+                    {
+                        reflash.PerformClick();
+                        FormHost.RunUntil(() => reflash.Enabled, 30);
+                    }));
+            });
         }
 
         [Fact]
