@@ -530,7 +530,7 @@ namespace AC6000
                         m_local_reflash_list[valid_entry_count - entry_index].can_id,
                         m_local_reflash_list[valid_entry_count - entry_index].file_stream);
                     m_control_write_console.WriteLine("Controller: " + m_local_reflash_list[valid_entry_count - entry_index].controller_name);
-                    m_control_write_console.WriteLine("IP Address: " + m_local_reflash_class.IP_Adress);
+                    m_control_write_console.WriteLine("IP Address: " + m_local_reflash_class.IP_Address);
                     m_control_write_console.WriteLine("UDP Port: " + Convert.ToString(Reflash_class.Port_Number));
                     m_control_write_console.WriteLine("Device ID: " + Convert.ToString(Reflash_class.Device_ID));
                     if (Reflash_class.Device_ID == 0)

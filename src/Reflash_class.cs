@@ -76,7 +76,7 @@ namespace AC6000
         private static byte LastSentCommand;
         private static ushort MaxRetry;
         private static ushort TxRetryDelay;
-        private static byte[] lst;
+        private static byte[] RxPacket;
 
         /// <summary>
         /// Frame delimiters. A payload byte equal to any of these goes on the wire preceded by DLE.
@@ -122,7 +122,7 @@ namespace AC6000
 
         #endregion
         public int count_Client = 0;
-        public string IP_Adress;
+        public string IP_Address;
         public static int Port_Number;
         public static ushort Device_ID;
         public static Stream File_Stream;
@@ -194,21 +194,21 @@ namespace AC6000
             SendCommand((byte)Reflash_class.T_COMMANDS.DISCOVER, 3, 3);
 
             AC6000_Reflash AC6000 = new AC6000_Reflash();
-            IPEndPoint remoteEndPoints1 = new IPEndPoint(IPAddress.Parse(AC6000_Reflash.ipaddress), 6234);
+            IPEndPoint discoverEndPoint = new IPEndPoint(IPAddress.Parse(AC6000_Reflash.ipaddress), 6234);
             IPEndPoint remoteEndPoint = new IPEndPoint(IPAddress.Parse(AC6000_Reflash.ipaddress), Port_Number);
             try
             {
-                Client.Connect(remoteEndPoints1);
+                Client.Connect(discoverEndPoint);
                 Client.EnableBroadcast = true;
                 Client.Send(TxPacket, TxPacketLen);
-                lst = null;
+                RxPacket = null;
                 // Connecting again changes which peer replies are accepted from. After this call,
                 // only datagrams from Port_Number are received.
                 Client.Connect(remoteEndPoint);
                 Client.EnableBroadcast = true;
-                lst = Client.Receive(ref remoteEndPoint);
+                RxPacket = Client.Receive(ref remoteEndPoint);
                 Client.Close();
-                if (lst.Length != 0 )
+                if (RxPacket.Length != 0 )
                 {
                     m_Console.WriteLine("Unit discovered");
                     return true;
@@ -254,13 +254,13 @@ namespace AC6000
                 Client.Client.ReceiveTimeout = time_delay;
                 SendCommand((byte)Reflash_class.T_COMMANDS.READ_BOOT_INFO, 3, 3);
 
-                IPEndPoint remoteEndPoint = new IPEndPoint(IPAddress.Parse(IP_Adress), Port_Number);
+                IPEndPoint remoteEndPoint = new IPEndPoint(IPAddress.Parse(IP_Address), Port_Number);
                 Client.Connect(remoteEndPoint);
                 Client.Send(TxPacket, TxPacketLen);
-                lst = null;
+                RxPacket = null;
                 try
                 {
-                    lst = Client.Receive(ref remoteEndPoint);
+                    RxPacket = Client.Receive(ref remoteEndPoint);
                     m_Console.WriteLine("Connection Succeed!");
                     Client.Close();
                     break;
@@ -312,7 +312,7 @@ namespace AC6000
             UdpClient Client = new UdpClient();
             Client.Client.SendTimeout = time_delay;
             Client.Client.ReceiveTimeout = time_delay;
-            IPEndPoint remoteEndPoint = new IPEndPoint(IPAddress.Parse(IP_Adress), Port_Number);
+            IPEndPoint remoteEndPoint = new IPEndPoint(IPAddress.Parse(IP_Address), Port_Number);
             m_ProgressUpdate(0, 0);
             sb.Clear();
             File_Stream.Position = 0;
@@ -331,7 +331,7 @@ namespace AC6000
                 }
                 m_Console.WriteLine("Trying to Connect...");
                 SendCommand((byte)Reflash_class.T_COMMANDS.READ_BOOT_INFO, 3, 3);
-                lst = null;
+                RxPacket = null;
                 try
                 {
                     // Connecting a UdpClient only fixes the default destination and filters which
@@ -339,14 +339,14 @@ namespace AC6000
                     // endpoint.
                     Client.Connect(remoteEndPoint);
                     Client.Send(TxPacket, TxPacketLen);
-                    lst = Client.Receive(ref remoteEndPoint);
+                    RxPacket = Client.Receive(ref remoteEndPoint);
                 }
                 catch (ObjectDisposedException)
                 {
                     Client = new UdpClient();
                     Client.Client.SendTimeout = time_delay;
                     Client.Client.ReceiveTimeout = time_delay;
-                    remoteEndPoint = new IPEndPoint(IPAddress.Parse(IP_Adress), Port_Number);
+                    remoteEndPoint = new IPEndPoint(IPAddress.Parse(IP_Address), Port_Number);
                     m_Console.WriteLine("UDP Client Null - read boot info !");
                     i--;
                     goto contin;
@@ -406,14 +406,14 @@ namespace AC6000
                 {
                     Client.Connect(remoteEndPoint);
                     Client.Send(TxPacket, TxPacketLen);
-                    lst = Client.Receive(ref remoteEndPoint);
+                    RxPacket = Client.Receive(ref remoteEndPoint);
                 }
                 catch (ObjectDisposedException)
                 {
                     Client = new UdpClient();
                     Client.Client.SendTimeout = time_delay;
                     Client.Client.ReceiveTimeout = time_delay;
-                    remoteEndPoint = new IPEndPoint(IPAddress.Parse(IP_Adress), Port_Number);
+                    remoteEndPoint = new IPEndPoint(IPAddress.Parse(IP_Address), Port_Number);
                     m_Console.WriteLine("UDP Client Null - Erase Command!");
                     i--;
                     goto contin;
@@ -473,7 +473,7 @@ namespace AC6000
                 // is restored once programming is complete.
                 Client.Client.SendTimeout = UDP_Timeout_Delay;
                 Client.Client.ReceiveTimeout = UDP_Timeout_Delay;
-                int Curr_Log_Adress = 0;
+                int Batch_Line_Count = 0;
                 StreamReader _streamReader;
                 try
                 {
@@ -505,7 +505,7 @@ namespace AC6000
                         if (readLine != null)
                         {
                             readLine = readLine.Substring(1);
-                            Curr_Log_Adress++;
+                            Batch_Line_Count++;
                             // Each pair of hex digits becomes one char in sb, without the ':'.
                             // SendCommand later copies those chars into Buff as raw bytes.
                             for (int a = 0; a <= readLine.Length - 2; a += 2)
@@ -518,9 +518,9 @@ namespace AC6000
                         // For example, 25 lines go out as batches of 10, 10 and 5; with an exact
                         // multiple of 10, the last batch is empty. Ten records of 16 data bytes
                         // each decode to 210 bytes, plus the command and CRC.
-                        if (Curr_Log_Adress == 10 || readLine == null)
+                        if (Batch_Line_Count == 10 || readLine == null)
                         {
-                            Curr_Log_Adress = 0;
+                            Batch_Line_Count = 0;
                             SendCommand((byte)Reflash_class.T_COMMANDS.PROGRAM_FLASH, 3, 3);
                             UInt32 j;
                             for (j = 0; j <= 5; j++)
@@ -536,8 +536,8 @@ namespace AC6000
                                 {
                                     Client.Connect(remoteEndPoint);
                                     Client.Send(TxPacket, TxPacketLen);
-                                    lst = null;
-                                    lst = Client.Receive(ref remoteEndPoint);
+                                    RxPacket = null;
+                                    RxPacket = Client.Receive(ref remoteEndPoint);
                                     break;
                                 }
                                 catch (ObjectDisposedException)
@@ -545,7 +545,7 @@ namespace AC6000
                                     Client = new UdpClient();
                                     Client.Client.SendTimeout = UDP_Timeout_Delay;
                                     Client.Client.ReceiveTimeout = UDP_Timeout_Delay;
-                                    remoteEndPoint = new IPEndPoint(IPAddress.Parse(IP_Adress), Port_Number);
+                                    remoteEndPoint = new IPEndPoint(IPAddress.Parse(IP_Address), Port_Number);
                                     m_Console.WriteLine("UDP Client Null - Programming!");
                                     j--;
                                     goto contin;
@@ -621,15 +621,15 @@ namespace AC6000
                     // out the address range.
                     SendCommand((byte)Reflash_class.T_COMMANDS.READ_CRC, 3, 3);
                     Client.Send(TxPacket, TxPacketLen);
-                    lst = null;
-                    lst = Client.Receive(ref remoteEndPoint);
+                    RxPacket = null;
+                    RxPacket = Client.Receive(ref remoteEndPoint);
                 }
                 catch (ObjectDisposedException)
                 {
                     Client = new UdpClient();
                     Client.Client.SendTimeout = time_delay;
                     Client.Client.ReceiveTimeout = time_delay;
-                    remoteEndPoint = new IPEndPoint(IPAddress.Parse(IP_Adress), Port_Number);
+                    remoteEndPoint = new IPEndPoint(IPAddress.Parse(IP_Address), Port_Number);
                     m_Console.WriteLine("UDP Client Null - Verify!");
                     i--;
                     goto contin;
@@ -704,7 +704,7 @@ namespace AC6000
                     SendCommand((byte)Reflash_class.T_COMMANDS.JMP_TO_APP, 3, 3);
                     // The endpoint is rebuilt and connected again before sending the jump, which
                     // is fire-and-forget. The first successful send returns 1.
-                    remoteEndPoint = new IPEndPoint(IPAddress.Parse(IP_Adress), Port_Number);
+                    remoteEndPoint = new IPEndPoint(IPAddress.Parse(IP_Address), Port_Number);
                     Client.Connect(remoteEndPoint);
                     Client.Send(TxPacket, TxPacketLen);
                 }
@@ -713,7 +713,7 @@ namespace AC6000
                     Client = new UdpClient();
                     Client.Client.SendTimeout = time_delay;
                     Client.Client.ReceiveTimeout = time_delay;
-                    remoteEndPoint = new IPEndPoint(IPAddress.Parse(IP_Adress), Port_Number);
+                    remoteEndPoint = new IPEndPoint(IPAddress.Parse(IP_Address), Port_Number);
                     m_Console.WriteLine("UDP Client Null - Execution!");
                     i--;
                     goto contin;
@@ -771,14 +771,14 @@ namespace AC6000
 
                 SendCommand((byte)Reflash_class.T_COMMANDS.RE_ROUTE, 3, 3);
 
-                IPEndPoint Remote_Point = new IPEndPoint(IPAddress.Parse(IP_Adress), Port_Number);
+                IPEndPoint Remote_Point = new IPEndPoint(IPAddress.Parse(IP_Address), Port_Number);
 
                 Client.Connect(Remote_Point);
                 Client.Send(TxPacket, TxPacketLen);
-                lst = null;
+                RxPacket = null;
                 try
                 {
-                    lst = Client.Receive(ref Remote_Point);
+                    RxPacket = Client.Receive(ref Remote_Point);
                     goto contin;
                 }
                 catch (ObjectDisposedException)
@@ -852,14 +852,14 @@ namespace AC6000
 
                 SendCommand((byte)Reflash_class.T_COMMANDS.RE_ROUTE, 3, 3);
 
-                IPEndPoint Remote_Point = new IPEndPoint(IPAddress.Parse(IP_Adress), Port_Number);
+                IPEndPoint Remote_Point = new IPEndPoint(IPAddress.Parse(IP_Address), Port_Number);
 
-                lst = null;
+                RxPacket = null;
                 try
                 {
                     Client.Connect(Remote_Point);
                     Client.Send(TxPacket, TxPacketLen);
-                    lst = Client.Receive(ref Remote_Point);
+                    RxPacket = Client.Receive(ref Remote_Point);
                     goto contin;
                 }
                 catch (ObjectDisposedException)
@@ -934,14 +934,14 @@ namespace AC6000
 
                 SendCommand((byte)Reflash_class.T_COMMANDS.RE_ROUTE, 3, 3);
 
-                IPEndPoint Remote_Point = new IPEndPoint(IPAddress.Parse(IP_Adress), Port_Number);
+                IPEndPoint Remote_Point = new IPEndPoint(IPAddress.Parse(IP_Address), Port_Number);
 
-                lst = null;
+                RxPacket = null;
                 try
                 {
                     Client.Connect(Remote_Point);
                     Client.Send(TxPacket, TxPacketLen);
-                    lst = Client.Receive(ref Remote_Point);
+                    RxPacket = Client.Receive(ref Remote_Point);
                     goto contin;
                 }
                 catch (ObjectDisposedException)
@@ -1015,14 +1015,14 @@ namespace AC6000
 
                 SendCommand((byte)Reflash_class.T_COMMANDS.RE_ROUTE, 3, 3);
 
-                IPEndPoint Remote_Point = new IPEndPoint(IPAddress.Parse(IP_Adress), Port_Number);
+                IPEndPoint Remote_Point = new IPEndPoint(IPAddress.Parse(IP_Address), Port_Number);
 
-                lst = null;
+                RxPacket = null;
                 try
                 {
                     Client.Connect(Remote_Point);
                     Client.Send(TxPacket, TxPacketLen);
-                    lst = Client.Receive(ref Remote_Point);
+                    RxPacket = Client.Receive(ref Remote_Point);
                     goto contin;
                 }
                 catch (ObjectDisposedException)
@@ -1106,13 +1106,13 @@ namespace AC6000
 
                 SendCommand((byte)Reflash_class.T_COMMANDS.RE_ROUTE, 3, 3);
 
-                IPEndPoint Remote_Point = new IPEndPoint(IPAddress.Parse(IP_Adress), Port_Number);
-                lst = null;
+                IPEndPoint Remote_Point = new IPEndPoint(IPAddress.Parse(IP_Address), Port_Number);
+                RxPacket = null;
                 try
                 {
                     Client.Connect(Remote_Point);
                     Client.Send(TxPacket, TxPacketLen);
-                    lst = Client.Receive(ref Remote_Point);
+                    RxPacket = Client.Receive(ref Remote_Point);
                     goto contin;
                 }
                 catch (ObjectDisposedException)
@@ -1190,13 +1190,13 @@ namespace AC6000
 
                 SendCommand((byte)Reflash_class.T_COMMANDS.RE_ROUTE, 3, 3);
 
-                IPEndPoint Remote_Point = new IPEndPoint(IPAddress.Parse(IP_Adress), Port_Number);
-                lst = null;
+                IPEndPoint Remote_Point = new IPEndPoint(IPAddress.Parse(IP_Address), Port_Number);
+                RxPacket = null;
                 try
                 {
                     Client.Connect(Remote_Point);
                     Client.Send(TxPacket, TxPacketLen);
-                    lst = Client.Receive(ref Remote_Point);
+                    RxPacket = Client.Receive(ref Remote_Point);
                     goto contin;
                 }
                 catch (ObjectDisposedException)
@@ -1278,13 +1278,13 @@ namespace AC6000
 
                     SendCommand((byte)Reflash_class.T_COMMANDS.RE_ROUTE, 3, 3);
 
-                    IPEndPoint Remote_Point = new IPEndPoint(IPAddress.Parse(IP_Adress), Port_Number);
-                    lst = null;
+                    IPEndPoint Remote_Point = new IPEndPoint(IPAddress.Parse(IP_Address), Port_Number);
+                    RxPacket = null;
                     try
                     {
                         Client.Connect(Remote_Point);
                         Client.Send(TxPacket, TxPacketLen);
-                        lst = Client.Receive(ref Remote_Point);
+                        RxPacket = Client.Receive(ref Remote_Point);
                         goto contin;
                     }
                     catch (ObjectDisposedException)
@@ -1348,7 +1348,7 @@ namespace AC6000
         }
 
 
-        public bool FCPSerailNum()
+        public bool FCPSerialNum()
         {
             UInt32 i = 0;
             while (i < 5)
@@ -1364,13 +1364,13 @@ namespace AC6000
 
                 SendCommand((byte)Reflash_class.T_COMMANDS.RE_ROUTE, 3, 3);
 
-                IPEndPoint Remote_Point = new IPEndPoint(IPAddress.Parse(IP_Adress), Port_Number);
-                lst = null;
+                IPEndPoint Remote_Point = new IPEndPoint(IPAddress.Parse(IP_Address), Port_Number);
+                RxPacket = null;
                 try
                 {
                     Client.Connect(Remote_Point);
                     Client.Send(TxPacket, TxPacketLen);
-                    lst = Client.Receive(ref Remote_Point);
+                    RxPacket = Client.Receive(ref Remote_Point);
                     goto contin;
                 }
                 catch (ObjectDisposedException)
@@ -1446,13 +1446,13 @@ namespace AC6000
 
                 SendCommand((byte)Reflash_class.T_COMMANDS.RE_ROUTE, 3, 3);
 
-                IPEndPoint Remote_Point = new IPEndPoint(IPAddress.Parse(IP_Adress), Port_Number);
-                lst = null;
+                IPEndPoint Remote_Point = new IPEndPoint(IPAddress.Parse(IP_Address), Port_Number);
+                RxPacket = null;
                 try
                 {
                     Client.Connect(Remote_Point);
                     Client.Send(TxPacket, TxPacketLen);
-                    lst = Client.Receive(ref Remote_Point);
+                    RxPacket = Client.Receive(ref Remote_Point);
                     goto contin;
                 }
                 catch (ObjectDisposedException)
@@ -1549,13 +1549,13 @@ namespace AC6000
 
                             SendCommand((byte)Reflash_class.T_COMMANDS.RE_ROUTE, 3, 3);
 
-                            IPEndPoint Remote_Point = new IPEndPoint(IPAddress.Parse(IP_Adress), Port_Number);
+                            IPEndPoint Remote_Point = new IPEndPoint(IPAddress.Parse(IP_Address), Port_Number);
                             try
                             {
                                 Client.Connect(Remote_Point);
                                 Client.Send(TxPacket, TxPacketLen);
-                                lst = null;
-                                lst = Client.Receive(ref Remote_Point);
+                                RxPacket = null;
+                                RxPacket = Client.Receive(ref Remote_Point);
                             }
                             catch (ObjectDisposedException)
                             {
@@ -1645,14 +1645,14 @@ namespace AC6000
                                     }
                                 }
                                 SendCommand((byte)Reflash_class.T_COMMANDS.RE_ROUTE, 3, 3);
-                                lst = null;
+                                RxPacket = null;
                                 try
                                 {
                                     // The DATA and LINE_END frames go to the endpoint connected
                                     // just before LINE_BEGIN. Within a line, that Connect is the
                                     // only one made.
                                     Client.Send(TxPacket, TxPacketLen);
-                                    lst = Client.Receive(ref Remote_Point);
+                                    RxPacket = Client.Receive(ref Remote_Point);
                                 }
                                 catch (ObjectDisposedException)
                                 {
@@ -1723,11 +1723,11 @@ namespace AC6000
 
                             SendCommand((byte)Reflash_class.T_COMMANDS.RE_ROUTE, 3, 3);
 
-                            lst = null;
+                            RxPacket = null;
                             try
                             {
                                 Client.Send(TxPacket, TxPacketLen);
-                                lst = Client.Receive(ref Remote_Point);
+                                RxPacket = Client.Receive(ref Remote_Point);
                             }
                             catch (ObjectDisposedException)
                             {
@@ -1857,13 +1857,13 @@ namespace AC6000
 
                 SendCommand((byte)Reflash_class.T_COMMANDS.RE_ROUTE, 3, 3);
 
-                IPEndPoint Remote_Point = new IPEndPoint(IPAddress.Parse(IP_Adress), Port_Number);
-                lst = null;
+                IPEndPoint Remote_Point = new IPEndPoint(IPAddress.Parse(IP_Address), Port_Number);
+                RxPacket = null;
                 try
                 {
                     Client.Connect(Remote_Point);
                     Client.Send(TxPacket, TxPacketLen);
-                    lst = Client.Receive(ref Remote_Point);
+                    RxPacket = Client.Receive(ref Remote_Point);
                     goto contin;
                 }
                 catch (ObjectDisposedException)
@@ -1930,13 +1930,13 @@ namespace AC6000
 
                 SendCommand((byte)Reflash_class.T_COMMANDS.RE_ROUTE, 3, 3);
 
-                IPEndPoint Remote_Point = new IPEndPoint(IPAddress.Parse(IP_Adress), Port_Number);
-                lst = null;
+                IPEndPoint Remote_Point = new IPEndPoint(IPAddress.Parse(IP_Address), Port_Number);
+                RxPacket = null;
                 try
                 {
                     Client.Connect(Remote_Point);
                     Client.Send(TxPacket, TxPacketLen);
-                    lst = Client.Receive(ref Remote_Point);
+                    RxPacket = Client.Receive(ref Remote_Point);
                     goto contin;
                 }
                 catch (ObjectDisposedException)
@@ -1985,7 +1985,7 @@ namespace AC6000
         }
 
 
-        public bool FCPSerailNumberSet()
+        public bool FCPSerialNumberSet()
         {
 
             UInt32 i = 0;
@@ -2002,13 +2002,13 @@ namespace AC6000
 
                 SendCommand((byte)Reflash_class.T_COMMANDS.RE_ROUTE, 3, 3);
 
-                IPEndPoint Remote_Point = new IPEndPoint(IPAddress.Parse(IP_Adress), Port_Number);
-                lst = null;
+                IPEndPoint Remote_Point = new IPEndPoint(IPAddress.Parse(IP_Address), Port_Number);
+                RxPacket = null;
                 try
                 {
                     Client.Connect(Remote_Point);
                     Client.Send(TxPacket, TxPacketLen);
-                    lst = Client.Receive(ref Remote_Point);
+                    RxPacket = Client.Receive(ref Remote_Point);
                     goto contin;
                 }
                 catch (ObjectDisposedException)
@@ -2074,13 +2074,13 @@ namespace AC6000
 
                 SendCommand((byte)Reflash_class.T_COMMANDS.RE_ROUTE, 3, 3);
 
-                IPEndPoint Remote_Point = new IPEndPoint(IPAddress.Parse(IP_Adress), Port_Number);
-                lst = null;
+                IPEndPoint Remote_Point = new IPEndPoint(IPAddress.Parse(IP_Address), Port_Number);
+                RxPacket = null;
                 try
                 {
                     Client.Connect(Remote_Point);
                     Client.Send(TxPacket, TxPacketLen);
-                    lst = Client.Receive(ref Remote_Point);
+                    RxPacket = Client.Receive(ref Remote_Point);
                     goto contin;
                 }
                 catch (ObjectDisposedException)
@@ -2133,7 +2133,7 @@ namespace AC6000
         /// allows for the case where the device stops answering after DISCONNECT. Progress is
         /// forced to 100 either way.
         /// </summary>
-        public bool FCPDissConnect()
+        public bool FCPDisconnect()
         {
             for (UInt32 i = 0; i < 5; i++)
             {
@@ -2148,13 +2148,13 @@ namespace AC6000
 
                 SendCommand((byte)Reflash_class.T_COMMANDS.RE_ROUTE, 3, 3);
 
-                IPEndPoint Remote_Point = new IPEndPoint(IPAddress.Parse(IP_Adress), Port_Number);
-                lst = null;
+                IPEndPoint Remote_Point = new IPEndPoint(IPAddress.Parse(IP_Address), Port_Number);
+                RxPacket = null;
                 try
                 {
                     Client.Connect(Remote_Point);
                     Client.Send(TxPacket, TxPacketLen);
-                    lst = Client.Receive(ref Remote_Point);
+                    RxPacket = Client.Receive(ref Remote_Point);
                     goto contin;
                 }
                 catch (Exception)
@@ -2197,9 +2197,9 @@ namespace AC6000
         /// </summary>
         public int FMPHandler()
         {
-            if (FCPConnection() && FCPStatus(true) && FCPClearErrors() && FCPImageValid() && FCPImageVersionNum() && FCPImageName() && FCPSerailNum() && FCPFlashBegin() && FCPLineBegin() && FCPFlashEnd() && FCPImageVersionSet() && FCPSerailNumberSet() && FCPImageWrite())
+            if (FCPConnection() && FCPStatus(true) && FCPClearErrors() && FCPImageValid() && FCPImageVersionNum() && FCPImageName() && FCPSerialNum() && FCPFlashBegin() && FCPLineBegin() && FCPFlashEnd() && FCPImageVersionSet() && FCPSerialNumberSet() && FCPImageWrite())
             {
-                FCPDissConnect();
+                FCPDisconnect();
                 return 1;
             }
             else
@@ -2326,9 +2326,9 @@ namespace AC6000
         /// can rewind it freely. The caller's stream is rewound to 0 afterwards, and the copy
         /// starts at whatever position the caller's stream had.
         /// </summary>
-        public void Configure_reflash(string m_IP_Adress, int m_Port_Number, ushort m_Device_ID, Stream m_File_Stream)
+        public void Configure_reflash(string m_IP_Address, int m_Port_Number, ushort m_Device_ID, Stream m_File_Stream)
         {
-            IP_Adress = m_IP_Adress;
+            IP_Address = m_IP_Address;
             Port_Number = m_Port_Number;
             Device_ID = m_Device_ID;
             File_Stream = new MemoryStream();
@@ -2501,15 +2501,15 @@ namespace AC6000
 
         #region "Build Receive Frame"
         /// <summary>
-        /// Unstuffs the datagram in lst into RxData and sets RxFrameValid when a bare EOT closes a
+        /// Unstuffs the datagram in RxPacket into RxData and sets RxFrameValid when a bare EOT closes a
         /// frame whose trailing two bytes match the CRC of the bytes before them. Callers must set
         /// RxFrameValid to false first. Otherwise the loop condition stops it at once and a stale
-        /// flag is reported as a new frame. Throws if lst is null.
+        /// flag is reported as a new frame. Throws if RxPacket is null.
         /// </summary>
         public void BuildRxFrame()
         {
             bool escaped = false;
-            Byte[] frame = lst;
+            Byte[] frame = RxPacket;
             int i = 0;
             UInt16 crc;
             uint len = (uint)frame.Length;

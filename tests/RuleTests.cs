@@ -36,7 +36,7 @@ namespace AC6000.Tests
 
         bool Receive(params byte[] datagram)
         {
-            SetStatic("lst", datagram);
+            SetStatic("RxPacket", datagram);
             SetStatic("RxFrameValid", false);
             reflash.BuildRxFrame();
             return Static<bool>("RxFrameValid");
