@@ -193,7 +193,6 @@ namespace AC6000
             Client.Client.ReceiveTimeout = time_delay;
             SendCommand((byte)Reflash_class.T_COMMANDS.DISCOVER, 3, 3);
 
-            AC6000_Reflash AC6000 = new AC6000_Reflash();
             IPEndPoint discoverEndPoint = new IPEndPoint(IPAddress.Parse(AC6000_Reflash.ipaddress), 6234);
             IPEndPoint remoteEndPoint = new IPEndPoint(IPAddress.Parse(AC6000_Reflash.ipaddress), Port_Number);
             try
@@ -379,7 +378,7 @@ namespace AC6000
                     m_Console.WriteLine();
                     // The reply bytes after the command echo are the bootloader version, major
                     // then minor.
-                    m_Console.WriteLine(" Bootloader Version: " + RxData[1] + "." + RxData[2] + "");
+                    m_Console.WriteLine(" Bootloader Version: " + RxData[1] + "." + RxData[2]);
                     break;
                 }
                 else
@@ -500,7 +499,7 @@ namespace AC6000
 
                         // StreamReader reads ahead in blocks, so Position can move in jumps and
                         // reach the end before the last lines are processed.
-                        m_ProgressUpdate((float)((float)File_Stream.Position / (float)File_Stream.Length) * 100, 0);
+                        m_ProgressUpdate((float)File_Stream.Position / File_Stream.Length * 100, 0);
 
                         if (readLine != null)
                         {
@@ -510,7 +509,7 @@ namespace AC6000
                             // SendCommand later copies those chars into Buff as raw bytes.
                             for (int a = 0; a <= readLine.Length - 2; a += 2)
                             {
-                                sb.Append(Convert.ToString(Convert.ToChar(int.Parse(readLine.Substring(a, 2), System.Globalization.NumberStyles.HexNumber))));
+                                sb.Append(Convert.ToChar(int.Parse(readLine.Substring(a, 2), System.Globalization.NumberStyles.HexNumber)));
                             }
 
                         }
@@ -760,8 +759,8 @@ namespace AC6000
             {
 
                 UdpClient Client = new UdpClient();
-                Client.Client.SendTimeout = 2000;
-                Client.Client.ReceiveTimeout = 2000;
+                Client.Client.SendTimeout = UDP_Timeout_Delay;
+                Client.Client.ReceiveTimeout = UDP_Timeout_Delay;
                 // SendCommand reads these static fields, so they must be set before it is called.
                 CAN_ID = Device_ID;
                 CAN_DLC = 1;
@@ -1628,17 +1627,15 @@ namespace AC6000
                                     {
                                         CAN_Data[Q_Length++] = Convert.ToByte(readLine[s++]);
                                     }
-                                    // This works out to Q_Length, which is one past the last
-                                    // filled byte, so the DLC counts the command byte plus the
-                                    // characters.
-                                    CAN_DLC = Convert.ToByte(1 + Q_Length - 1);
+                                    // Q_Length is one past the last filled byte, so the DLC
+                                    // counts the command byte plus the characters.
+                                    CAN_DLC = Convert.ToByte(Q_Length);
 
                                 }
                                 else
                                 {
                                     CAN_DLC = 8;
-                                    int Q_Length = 1;
-                                    for (Q_Length = 1; Q_Length < 8; Q_Length++)
+                                    for (int Q_Length = 1; Q_Length < 8; Q_Length++)
                                     {
                                         CAN_Data[Q_Length] = Convert.ToByte(readLine[s]);
                                         s++;
@@ -1791,9 +1788,8 @@ namespace AC6000
                                     continue;
                                 else
                                 {
-                                    long Len = File_Stream.Length;
-                                    file_len_counter += (int)readLine.Length;
-                                    m_ProgressUpdate((float)((float)file_len_counter / (float)Len) * 100, 0);
+                                    file_len_counter += readLine.Length;
+                                    m_ProgressUpdate((float)file_len_counter / File_Stream.Length * 100, 0);
                                     break;
                                 }
                             }
@@ -2363,7 +2359,7 @@ namespace AC6000
                 crc = (ushort)(crc_table[table_index & 0x0f] ^ (crc << 4));
                 c++;
             }
-            return (ushort)(crc & 0xffff);
+            return crc;
         }
 
 
@@ -2410,7 +2406,6 @@ namespace AC6000
                 // makes those fields current before they are packed. All values are little-endian.
                 // The whole image is re-parsed every time this command is built.
                 case (byte)Reflash_class.T_COMMANDS.READ_CRC:
-                    VerDat = 0;
                     Buff[DataCount++] = cmd;
                     VerDat = VerifyFlash();
                     Buff[DataCount++] = (byte)(StartAddress);
@@ -2431,9 +2426,8 @@ namespace AC6000
                 case (byte)Reflash_class.T_COMMANDS.JMP_TO_APP:
                     Buff[DataCount++] = cmd;
 
-                    const int ONE = 1;
-                    RetryCount = ONE;
-                    MaxRetry = ONE;
+                    RetryCount = 1;
+                    MaxRetry = 1;
                     TxRetryDelay = 10;
                     break;
                 // RE_ROUTE asks the gateway to forward one CAN frame. The layout is: the command,
@@ -2458,9 +2452,8 @@ namespace AC6000
                     break;
                 case (byte)Reflash_class.T_COMMANDS.DISCOVER:
                     Buff[DataCount++] = cmd;
-                    const int ONE_D = 1;
-                    RetryCount = ONE_D;
-                    MaxRetry = ONE_D;
+                    RetryCount = 1;
+                    MaxRetry = 1;
                     TxRetryDelay = 10;
                     break;
 
@@ -2509,10 +2502,9 @@ namespace AC6000
         public void BuildRxFrame()
         {
             bool escaped = false;
-            Byte[] frame = RxPacket;
             int i = 0;
             UInt16 crc;
-            uint len = (uint)frame.Length;
+            uint len = (uint)RxPacket.Length;
 
             // Stops at the first valid frame. Any bytes after it in the same datagram are ignored.
             while (len > 0 && !RxFrameValid)
@@ -2521,14 +2513,14 @@ namespace AC6000
                 // RxDataLen is static and not reset at entry. This bound restarts the collection
                 // whenever the count could overrun RxData or exceeds the datagram length minus 2,
                 // which keeps the writes below inside the 255-byte buffer.
-                if (RxDataLen > (frame.Length - 2) || RxDataLen >= RxData.Length)
+                if (RxDataLen > (RxPacket.Length - 2) || RxDataLen >= RxData.Length)
                     RxDataLen = 0;
-                switch (frame[i])
+                switch (RxPacket[i])
                 {
                     case SOH:
                         if (escaped)
                         {
-                            RxData[RxDataLen++] = frame[i];
+                            RxData[RxDataLen++] = RxPacket[i];
                             escaped = false;
                         }
                         else
@@ -2542,7 +2534,7 @@ namespace AC6000
                     case EOT:
                         if (escaped)
                         {
-                            RxData[RxDataLen++] = frame[i];
+                            RxData[RxDataLen++] = RxPacket[i];
                             escaped = false;
                         }
                         else
@@ -2570,7 +2562,7 @@ namespace AC6000
                     case DLE:
                         if (escaped)
                         {
-                            RxData[RxDataLen++] = frame[i];
+                            RxData[RxDataLen++] = RxPacket[i];
                             escaped = false;
                         }
                         else
@@ -2578,7 +2570,7 @@ namespace AC6000
                         break;
 
                     default:
-                        RxData[RxDataLen++] = frame[i];
+                        RxData[RxDataLen++] = RxPacket[i];
                         escaped = false;
                         break;
                 }
@@ -2632,7 +2624,7 @@ namespace AC6000
                 Hex_Data = Hex_Data.Substring(1);
                 for (int a = 0; a <= Hex_Data.Length - 2; a += 2)
                 {
-                    sb.Append(Convert.ToString(Convert.ToChar(int.Parse(Hex_Data.Substring(a, 2), System.Globalization.NumberStyles.HexNumber))));
+                    sb.Append(Convert.ToChar(int.Parse(Hex_Data.Substring(a, 2), System.Globalization.NumberStyles.HexNumber)));
                 }
                 Rec.RecDataLen = (byte)sb[0];
                 Rec.RecType = (byte)sb[3];
