@@ -190,7 +190,7 @@ namespace AC6000
             //Create Instance of the Reflash Class.
             m_local_reflash_class = new Reflash_class(m_control_write_console);
             //Attach progress update callbacks.
-            m_local_reflash_class.OnProgressUpdate = (Reflash_class.ProgressUpdate)Delegate.Combine(m_local_reflash_class.OnProgressUpdate, new Reflash_class.ProgressUpdate(ProgressUpdate));
+            m_local_reflash_class.OnProgressUpdate += ProgressUpdate;
 
             //Set Console Writing to the Redirect TextBox Console
             Console.SetOut(new ControlWriter(txtConsole));
@@ -509,12 +509,12 @@ namespace AC6000
                 }
 
                 //Create an HTTP Web request
-                HttpWebRequest webRequest1 = (HttpWebRequest)WebRequest.Create("http://" + local_username + ":" + local_password + "@" + maskedTextIPAddress.Text + "/Control.htm?System_Pwr=0");
-                webRequest1.Credentials = new NetworkCredential(local_username, local_password);
-                webRequest1.Host = maskedTextIPAddress.Text;
-                webRequest1.Method = "GET";
-                webRequest1.PreAuthenticate = true;
-                webRequest1.GetResponse().Close();
+                HttpWebRequest webRequest = (HttpWebRequest)WebRequest.Create("http://" + local_username + ":" + local_password + "@" + maskedTextIPAddress.Text + "/Control.htm?System_Pwr=0");
+                webRequest.Credentials = new NetworkCredential(local_username, local_password);
+                webRequest.Host = maskedTextIPAddress.Text;
+                webRequest.Method = "GET";
+                webRequest.PreAuthenticate = true;
+                webRequest.GetResponse().Close();
             }
 
             while (entry_index > 0)
@@ -651,7 +651,7 @@ namespace AC6000
                 {
                     ProgressUpdate(0, 0);
                     m_control_write_console.WriteLine("Reflashing Webpages");
-                    m_local_reflash_mpfs.OnProgressUpdate = (mpfs_upload.ProgressUpdate)Delegate.Combine(m_local_reflash_mpfs.OnProgressUpdate, new mpfs_upload.ProgressUpdate(ProgressUpdate));
+                    m_local_reflash_mpfs.OnProgressUpdate += ProgressUpdate;
                     if (m_local_reflash_mpfs.mpfs_reflash(local_username, local_password, local_ip, lbl_mpfs_hexfile.Text))
                     {
                         m_control_write_console.WriteLine("Reflash Successful", Color.Green);
@@ -897,7 +897,7 @@ namespace AC6000
                     {
                             dinfo.GetFiles("*.hex", SearchOption.AllDirectories);
                     }
-                   string url = "http://" + Convert.ToString(maskedUsername.Text) + ":" + Convert.ToString(maskedPassword.Text) + "@" + maskedTextIPAddress.Text + "/SystemInformation.htm";
+                   string url = "http://" + maskedUsername.Text + ":" + maskedPassword.Text + "@" + maskedTextIPAddress.Text + "/SystemInformation.htm";
 
                    DateTime startTime = new DateTime();
                    TimeSpan RoundTripTime = new TimeSpan();
@@ -908,12 +908,12 @@ namespace AC6000
                       count += 1;
                       //Create an HTTP Web request
                       HttpWebRequest webRequest = (HttpWebRequest)WebRequest.Create(url);
-                      webRequest.Credentials = new NetworkCredential(Convert.ToString(maskedUsername.Text), Convert.ToString(maskedPassword.Text));
+                      webRequest.Credentials = new NetworkCredential(maskedUsername.Text, maskedPassword.Text);
                       webRequest.Host = maskedTextIPAddress.Text;
                       webRequest.Method = "GET";
                       webRequest.PreAuthenticate = true;
                       startTime = DateTime.Now;
-                      response = (WebResponse)webRequest.GetResponse();
+                      response = webRequest.GetResponse();
                       RoundTripTime = DateTime.Now - startTime;
                       pingTime = RoundTripTime.TotalMilliseconds;
                       GC.Collect();
@@ -1242,36 +1242,36 @@ namespace AC6000
                     if (files[i].Name.Contains("Dev Board"))
                     {
                         var ver = files[i].Name.Split('v');                       
-                        lbl_sysctrl_hexfile.Text = ver[2].Substring(0, ver[2].ToString().Length - 4);
+                        lbl_sysctrl_hexfile.Text = ver[2].Substring(0, ver[2].Length - 4);
                     }
                     if (files[i].Name.Contains("AC6000_Harmony.X.production v"))
                     {
                         IS_english = true;
                         var ver = files[i].Name.Split('v');                        
-                        lbl_ui_hexfile.Text = ver[1].Substring(0, ver[1].ToString().Length - 4);
+                        lbl_ui_hexfile.Text = ver[1].Substring(0, ver[1].Length - 4);
                     }
                     if (files[i].Name.Contains("BMS_control"))
                     {
                         var ver = files[i].Name.Split('v');                        
-                        lbl_bms_hexfile.Text = ver[1].Substring(0, ver[1].ToString().Length - 4);
+                        lbl_bms_hexfile.Text = ver[1].Substring(0, ver[1].Length - 4);
                     }
                     if (files[i].Name.Contains("BMS_Monitor_"))
                     {
                         var ver = files[i].Name.Split('v');
-                        lbl_bms1_hexfile.Text = ver[1].Substring(0, ver[1].ToString().Length - 4);
-                        lbl_bms2_hexfile.Text = ver[1].Substring(0, ver[1].ToString().Length - 4);
-                        lbl_bms3_hexfile.Text = ver[1].Substring(0, ver[1].ToString().Length - 4);
-                        lbl_bms4_hexfile.Text = ver[1].Substring(0, ver[1].ToString().Length - 4);
+                        lbl_bms1_hexfile.Text = ver[1].Substring(0, ver[1].Length - 4);
+                        lbl_bms2_hexfile.Text = ver[1].Substring(0, ver[1].Length - 4);
+                        lbl_bms3_hexfile.Text = ver[1].Substring(0, ver[1].Length - 4);
+                        lbl_bms4_hexfile.Text = ver[1].Substring(0, ver[1].Length - 4);
                     }
                     if (files[i].Name.Contains("Boost_Controller"))
                     {
                         var ver = files[i].Name.Split('v');                        
-                        lbl_boost_hexfile.Text = ver[1].Substring(0, ver[1].ToString().Length - 4);
+                        lbl_boost_hexfile.Text = ver[1].Substring(0, ver[1].Length - 4);
                     }
                     if (IS_english && files[i].Name.Contains("FPC_PIC18F46K80.X.production v"))
                     {                                 
                         var ver = files[i].Name.Split('v');                        
-                        lbl_fpc_hexfile.Text = ver[1].Substring(0, ver[1].ToString().Length - 4);
+                        lbl_fpc_hexfile.Text = ver[1].Substring(0, ver[1].Length - 4);
                     }                   
                 }
 
@@ -1436,7 +1436,7 @@ namespace AC6000
                         {
                             Is_MPFS_Exist = true;
                             var ver = bin_files[i].Name.Split('v');
-                            lbl_mpfs_hexfile.Text = ver[1].Substring(0, ver[1].ToString().Length - 4);
+                            lbl_mpfs_hexfile.Text = ver[1].Substring(0, ver[1].Length - 4);
                         }
                     }
                     if (!Is_MPFS_Exist)
@@ -1494,35 +1494,35 @@ namespace AC6000
                     if (files[i].Name.Contains("Dev Board"))
                     {
                         var ver = files[i].Name.Split('v');
-                        lbl_sysctrl_hexfile.Text = ver[2].Substring(0, ver[2].ToString().Length - 4);
+                        lbl_sysctrl_hexfile.Text = ver[2].Substring(0, ver[2].Length - 4);
                     }
                     if (files[i].Name.Contains("AC6000_Harmony.X.production_german v"))
                     {
                         var ver = files[i].Name.Split('v');
-                        lbl_ui_hexfile.Text = ver[1].Substring(0, ver[1].ToString().Length - 4);
+                        lbl_ui_hexfile.Text = ver[1].Substring(0, ver[1].Length - 4);
                     }
                     if (files[i].Name.Contains("BMS_control"))
                     {
                         var ver = files[i].Name.Split('v');
-                        lbl_bms_hexfile.Text = ver[1].Substring(0, ver[1].ToString().Length - 4);
+                        lbl_bms_hexfile.Text = ver[1].Substring(0, ver[1].Length - 4);
                     }
                     if (files[i].Name.Contains("BMS_Monitor_"))
                     {
                         var ver = files[i].Name.Split('v');
-                        lbl_bms1_hexfile.Text = ver[1].Substring(0, ver[1].ToString().Length - 4);
-                        lbl_bms2_hexfile.Text = ver[1].Substring(0, ver[1].ToString().Length - 4);
-                        lbl_bms3_hexfile.Text = ver[1].Substring(0, ver[1].ToString().Length - 4);
-                        lbl_bms4_hexfile.Text = ver[1].Substring(0, ver[1].ToString().Length - 4);
+                        lbl_bms1_hexfile.Text = ver[1].Substring(0, ver[1].Length - 4);
+                        lbl_bms2_hexfile.Text = ver[1].Substring(0, ver[1].Length - 4);
+                        lbl_bms3_hexfile.Text = ver[1].Substring(0, ver[1].Length - 4);
+                        lbl_bms4_hexfile.Text = ver[1].Substring(0, ver[1].Length - 4);
                     }
                     if (files[i].Name.Contains("Boost_Controller"))
                     {
                         var ver = files[i].Name.Split('v');
-                        lbl_boost_hexfile.Text = ver[1].Substring(0, ver[1].ToString().Length - 4);
+                        lbl_boost_hexfile.Text = ver[1].Substring(0, ver[1].Length - 4);
                     }
                     if (files[i].Name.Contains("FPC_PIC18F46K80.X.production_german v"))
                     {
                         var ver = files[i].Name.Split('v');
-                        lbl_fpc_hexfile.Text = ver[1].Substring(0, ver[1].ToString().Length - 4);
+                        lbl_fpc_hexfile.Text = ver[1].Substring(0, ver[1].Length - 4);
                     }                   
                 }
 
@@ -1687,7 +1687,7 @@ namespace AC6000
                         {
                             Is_MPFS_Exist = true;
                             var ver = bin_files[i].Name.Split('v');
-                            lbl_mpfs_hexfile.Text = ver[1].Substring(0, ver[1].ToString().Length - 4);
+                            lbl_mpfs_hexfile.Text = ver[1].Substring(0, ver[1].Length - 4);
                         }
                     }
                     if(!Is_MPFS_Exist)
